@@ -87,8 +87,8 @@ public class GameManager : Singleton<GameManager>
         SoundManager.Instance.PlayWin();
 
         yield return new WaitForSeconds(1f);
-        // Win reward is 30 on Normal levels and 70 otherwise.
-        UIGameplay.Win(levelType == LevelType.Normal ? 30 : 70, ScoreManager.Instance.Score, ScoreManager.Instance.BestScore);
+        // Win reward is 30 on Default levels and 70 otherwise.
+        UIGameplay.Win(levelType == LevelType.Default ? 30 : 70, ScoreManager.Instance.Score, ScoreManager.Instance.BestScore);
         // ScoreManager saves this incremented level under "level" when it is destroyed.
         ScoreManager.Instance.Level++;
         AdManager.instance.InsVideo();

@@ -86,7 +86,7 @@ public class Generator : MonoBehaviour
         {
             // Each food moves the cursor by its own distance before spawning.
             int rnd = Random.Range(0, Assets.Instance.UnlockedFood.Count);
-            _cPosition.position = new Vector3(_cPosition.position.x, _cPosition.position.y, _cPosition.position.z + Assets.Instance.UnlockedFood[rnd].distance);
+            _cPosition.position = new Vector3(_cPosition.position.x, _cPosition.position.y, _cPosition.position.z + ((SliceableData)Assets.Instance.UnlockedFood[rnd]).distance);
 
             GameObject FoodInGame = Instantiate(Assets.Instance.UnlockedFood[rnd].Prefab, _cPosition.position, Quaternion.identity);
 
@@ -96,7 +96,7 @@ public class Generator : MonoBehaviour
             }
 
             FoodInGame.transform.parent = GameObject.Find("Objects").transform;
-            lGeneratedObject = Assets.Instance.UnlockedFood[rnd];
+            lGeneratedObject = (SliceableData)Assets.Instance.UnlockedFood[rnd];
         }
     }
 
