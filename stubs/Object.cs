@@ -32,8 +32,8 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Engine.doomed.Add((GameObject)obj);
         public static void DontDestroyOnLoad(Object target) => ((GameObject)target).persistent = true;
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.SceneObjects().SelectMany(go => go.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.SceneObjects().SelectMany(go => go.components).OfType<T>().ToArray();
     }
 
     public class ScriptableObject : Object { }
@@ -129,6 +129,7 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Quaternion rotation { get; set; }
         public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
 
         public Vector3 position
         {
