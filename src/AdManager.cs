@@ -32,18 +32,20 @@ public class AdManager : MonoBehaviour {
     void Start()
     {
         gameObject.name = "AdManager";
-        // Time.time below 1 second limits button wiring and SDK init to app launch, so a copy
-        // created by a later scene load skips both.
+        // Every scene load brings new buttons, so each copy wires its own.
+        rewarded_food_b1.GetComponent<Button>().onClick.AddListener(Reward_Food_500);
+        rewarded_knife_b2.GetComponent<Button>().onClick.AddListener(Reward_Knife_500);
+        revive_b4.GetComponent<Button>().onClick.AddListener(Reward_Revive);
+
+        ins_failed.GetComponent<Button>().onClick.AddListener(InsVideo);
+        ins_complete.GetComponent<Button>().onClick.AddListener(InsVideo);
+
+        // Time.time below 1 second limits SDK init to app launch, so a copy created by a later
+        // scene load skips it.
         if (Time.time < 1)
         {
             PlayerPrefs.SetInt("Interface", 1);
             Debug.Log("Init Sdk");
-            rewarded_food_b1.GetComponent<Button>().onClick.AddListener(Reward_Food_500);
-            rewarded_knife_b2.GetComponent<Button>().onClick.AddListener(Reward_Knife_500);
-            revive_b4.GetComponent<Button>().onClick.AddListener(Reward_Revive);
-
-            ins_failed.GetComponent<Button>().onClick.AddListener(InsVideo);
-            ins_complete.GetComponent<Button>().onClick.AddListener(InsVideo);
 
             BrireVioAds.getInstance().setlistener();
             BrireVioAds.getInstance().init();

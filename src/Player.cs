@@ -130,7 +130,10 @@ public class Player : MonoBehaviour
     private void Cut(GameObject slice)
     {
 
-        Vibration.Vibrate(1);
+        if (Settings.Instance.Haptic)
+        {
+            Vibration.Vibrate(1);
+        }
 
         slice.tag = "Sliced";
 

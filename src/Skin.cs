@@ -12,5 +12,5 @@ public abstract class Skin : ScriptableObject
 
     public GameObject Prefab => skinPrefab;
     public Sprite Icon => icon;
-    public bool IsUnlocked { get { return true; } set { PlayerPrefs.SetInt(name + "IsUnlocked", 1); } }
+    public bool IsUnlocked { get { return PlayerPrefs.GetInt(name + "IsUnlocked", isPreunlocked ? 1 : 0) == 1; } set { PlayerPrefs.SetInt(name + "IsUnlocked", 1); } }
 }
