@@ -47,11 +47,18 @@ public static class Game
         Engine.Build(Scene0.CreateAssets, true);
         Engine.RegisterScene(0, Scene0.Build);
         SceneManager.LoadScene(0);
-        Engine.Frame();
-        Engine.Frame();
+        Frame();
     }
 
-    /// <summary>Runs one command; each but wait and show is followed by one frame.</summary>
+    /// <summary>One frame; where it loads a scene, also the new scene's first frame, so that its Start has run.</summary>
+    static void Frame()
+    {
+        bool loading = Engine.SceneLoadPending;
+        Engine.Frame();
+        if (loading && Engine.Running) Engine.Frame();
+    }
+
+    /// <summary>Runs one command; each but wait and show is followed by a frame.</summary>
     public static void Run(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -96,7 +103,7 @@ public static class Game
                 Console.WriteLine("unknown command: " + line);
                 return;
         }
-        Engine.Frame();
+        Frame();
     }
 
     /// <summary>What the screen shows, then the sounds, vibrations and ad calls since the last show.</summary>

@@ -25,7 +25,7 @@ public class JobTests
         Assert.Contains(gradient, Play.Get<Gradient[]>(Object.FindObjectOfType<LevelTheme>(), "gradients"));
         Assert.Equal(gradient.Evaluate(0), RenderSettings.fogColor);
 
-        Play.Run("key F", "wait 2", "click Continue", "wait 0.1");
+        Play.Run("key F", "wait 2", "click Continue");
         Assert.Equal(new[] { "setListener SuperADSDK", "init" }, ADManager.calls.Where(c => !c.StartsWith("Ins")));
     }
 
