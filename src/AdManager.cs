@@ -9,8 +9,8 @@ using com.brirevio.ad;
 
 
 /// <summary>
-/// Ad bridge kept across scene loads; each Awake points the static instance at the newest copy,
-/// even if an earlier copy survives.
+/// Ad bridge kept across scene loads; each scene brings its own copy, whose Awake destroys the
+/// copy kept from the scene before and points the static instance at itself.
 /// </summary>
 public class AdManager : MonoBehaviour {
     public static AdManager instance;
@@ -25,6 +25,8 @@ public class AdManager : MonoBehaviour {
     public float update;
     void Awake()
     {
+        if (instance != null)
+            Destroy(instance.gameObject);
         DontDestroyOnLoad(gameObject);
         instance = this;  
     }

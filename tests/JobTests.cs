@@ -129,6 +129,7 @@ public class JobTests
         Play.Run("click Revive");
         Assert.Equal(("Revive", 3f, true), (Play.Panel, Play.Speed, Play.KnifeWhole));
         Assert.Equal(-4, GameObject.Find("Trigger").transform.position.z - Play.Player.transform.position.z, 3);
+        Assert.Single(Object.FindObjectsOfType<AdManager>());
         Play.Run("click RewardFood");
         Assert.Equal("280", Play.Text("Money"));
     }
