@@ -66,10 +66,12 @@ namespace com.brirevio.ad
             return instance;
         }
         /// <summary>
-        /// Forwards app pause and resume to the SDK with the current activity.
+        /// Forwards app pause and resume to the SDK with the current activity, on Android only.
         /// </summary>
         private void OnApplicationPause(bool pauseStatus)
         {
+            if (Application.platform != RuntimePlatform.Android)
+                return;
             if (pauseStatus == true)
             {
                 instance.onPause();
@@ -82,21 +84,21 @@ namespace com.brirevio.ad
         private void onPause()
         {
             Debug.Log("onpause");
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaClass jo = new AndroidJavaClass("com.brirevio.ad.ADManager");
-            AndroidJavaObject jobj = jo.CallStatic<AndroidJavaObject>("getInstance");
-            jobj.Call("onPause", currentActivity);
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaClass jo = new AndroidJavaClass("com.brirevio.ad.ADManager"))
+            using (AndroidJavaObject jobj = jo.CallStatic<AndroidJavaObject>("getInstance"))
+                jobj.Call("onPause", currentActivity);
         }
 
         private void onResume()
         {
             Debug.Log("onresume");
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaClass jo = new AndroidJavaClass("com.brirevio.ad.ADManager");
-            AndroidJavaObject jobj = jo.CallStatic<AndroidJavaObject>("getInstance");
-            jobj.Call("onResume", currentActivity);
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaClass jo = new AndroidJavaClass("com.brirevio.ad.ADManager"))
+            using (AndroidJavaObject jobj = jo.CallStatic<AndroidJavaObject>("getInstance"))
+                jobj.Call("onResume", currentActivity);
         }
         /// <summary>
         /// Every native call is skipped off Android, so these methods do nothing in the editor.
