@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Data-only asset type for knife items, created from the asset menu.
 /// </summary>
-[CreateAssetMenuAttribute(fileName = "New Knife", menuName = "Shop/Skin/Create Knife")]
+[CreateAssetMenu(fileName = "New Knife", menuName = "Shop/Skin/Create Knife")]
 public class KnifeSkin : Skin
 {
 }
