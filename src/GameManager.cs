@@ -127,7 +127,7 @@ public class GameManager : Singleton<GameManager>
         if (completed)
         {
             // Completed reward adds 250 coins.
-            Singleton<Wallet>.Instance.Money += 250;
+            Wallet.Instance.Money += 250;
         }
     }
 
@@ -143,7 +143,7 @@ public class GameManager : Singleton<GameManager>
     {
         if (adType == "1")
         {
-            Singleton<Wallet>.Instance.Money += 250;
+            Wallet.Instance.Money += 250;
         }
         else
         {

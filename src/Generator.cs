@@ -75,7 +75,7 @@ public class Generator : MonoBehaviour
 
         // Once the goal is met the finish is placed 4 units ahead, centred at x 0, and all further
         // spawning stops.
-        if (Singleton<LevelAim>.Instance.Complete)
+        if (LevelAim.Instance.Complete)
         {
             _cPosition.position = new Vector3(_cPosition.position.x, _cPosition.position.y, _cPosition.position.z + 4);
             GameObject finish = Instantiate(finishPrefab, _cPosition.position, Quaternion.identity);

@@ -28,7 +28,7 @@ public class Wallet : Singleton<Wallet>
         }
         else
         {
-            Singleton<SoundManager>.Instance.PlayNotEnoughtMoney();
+            SoundManager.Instance.PlayNotEnoughtMoney();
             return false;
         }
     }
